@@ -10,7 +10,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
     /// <summary>
     /// Command which are processed by the DOS process system
     /// </summary>
-    public class CatDosCommand : IDosCommand
+    public partial class CatDosCommand : IDosCommand
     {
 
         #region Implementation
@@ -115,6 +115,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             Cmd = cmd;
             Description = description;
             _ExecEnvironment = cmdEnvironment.buildtime;
+            CanBeKilled = true;
         }
 
         /// <summary>
@@ -295,25 +296,6 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             catch (Exception)
             {
             }
-        }
-
-        public void ComputeResult()
-        {
-            var sb = new StringBuilder();
-            foreach (var message in Errtrace.Split('\n'))
-            {
-                if (message.StartsWith("##"))
-                {
-                    continue;
-                }
-                else if (message.StartsWith("#") &&
-                         message.Contains("opulat"))
-                {
-                    continue;
-                }
-                sb.Append(message);
-            }
-            Errtrace = sb.ToString();
         }
 
         /// <summary>
