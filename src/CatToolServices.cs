@@ -446,6 +446,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
       }
 
       Application.DoEvents();
+      t.Join();
 
       String output = process.StandardOutput.ReadToEnd();
       String errOutput = process.StandardError.ReadToEnd();
@@ -1396,7 +1397,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             sr.AppendLine("Path:"+cmd.WorkingPath);
 
             Int32 pid = cmdInLog.ExitCode;
-            sr.AppendLine(CATSCMBase_nls.ExitCode + Convert.ToString(pid));
+            sr.AppendLine(String.Format(CATSCMBase_nls.ExitCode, pid));
 
             if (cmd == null) throw new ArgumentNullException("cmd");
             
