@@ -1588,6 +1588,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             {
                ExecuteDosCmdAsync(this.CommandBuffer[0]);
             }
+            else this.CommandSemaphore = false;
         }
 
         #endregion

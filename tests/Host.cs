@@ -1,5 +1,13 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using QuavaNex.VisualStudio.StandIn;
+
+using Xunit;
 
 namespace QuavaNex.VisualStudio.CATSCMBase.Tests
 {
@@ -12,6 +20,82 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
         internal static readonly string Stubs = FindStubs();
 
         internal static string TckInitializer => Path.Combine(Stubs, "tck_init.bat");
+
+        private static VisualStudioHost _visualStudio;
+
+        /// <summary>
+        /// The Visual Studio stand-in, handed to the library once as the package does.
+        /// </summary>
+        internal static VisualStudioHost VisualStudio
+        {
+            get
+            {
+                if (_visualStudio == null)
+                {
+                    _visualStudio = new VisualStudioHost();
+                    CatToolServices.Instance.Initialize(_visualStudio);
+                }
+                return _visualStudio;
+            }
+        }
+
+        /// <summary>
+        /// The tool window's control, opened through the stand-in shell.
+        /// </summary>
+        internal static CatQueueCmdControl ToolWindow
+        {
+            get
+            {
+                VisualStudioHost vs = VisualStudio;
+                Assert.NotNull(CatToolServices.Instance.QueueCmdWnd);
+                return (CatQueueCmdControl)vs.Pane.Window;
+            }
+        }
+
+        /// <summary>
+        /// Lets the window handle its messages until the condition holds.
+        /// </summary>
+        internal static void WaitFor(Func<bool> condition, int seconds = 20)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        internal static TreeNode Node(int list, IDosCommand cmd)
+        {
+            return ToolWindow.treeView1.Nodes[list].Nodes.Cast<TreeNode>().FirstOrDefault(n => (string)n.Tag == cmd.UUId);
+        }
+
+        /// <summary>
+        /// Right-clicks a node of the tool window and clicks an item of its menu.
+        /// </summary>
+        internal static void Menu(TreeNode node, string item)
+        {
+            Mouse("treeView1_NodeMouseClick", node);
+            node.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+        }
+
+        internal static void Mouse(string handler, TreeNode node)
+        {
+            typeof(CatQueueCmdControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(ToolWindow, new object[] { ToolWindow.treeView1, new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, 0, 0) });
+        }
+
+        /// <summary>
+        /// The text of the last trace dialog opened.
+        /// </summary>
+        internal static string LastTrace()
+        {
+            CatLogItemDlg dlg = Application.OpenForms.OfType<CatLogItemDlg>().Last();
+            string text = dlg.Controls.OfType<RichTextBox>().Single().Text;
+            dlg.Close();
+            return text;
+        }
 
         static Host()
         {

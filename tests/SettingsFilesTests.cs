@@ -74,7 +74,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
             File.WriteAllText(file, "not xml");
             instance.SetValue(null, null);
             var closer = new Timer { Interval = 200 };
-            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) { f.Close(); break; } };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms) if (f.Modal) { f.Close(); break; } };
             closer.Start();
             Assert.Empty(WsMRU.Instance.ScmWsRU);
             closer.Stop();
