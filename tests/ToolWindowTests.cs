@@ -38,6 +38,22 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
         }
 
         [Fact]
+        public void FailedCommandRunNowMovesToHistoryWithErrorIconAndShowsItsTrace()
+        {
+            Host.Profile("ACT_V6R2014");
+            foreach (CatLogItemDlg dlg in Application.OpenForms.OfType<CatLogItemDlg>().ToList()) dlg.Close();
+            var cmd = new CatDosCommand("TEST", "ls /no/such/folder", "List nothing");
+
+            Assert.NotEqual(0, CatToolServices.Instance.ExecuteDosCommand(cmd));
+
+            TreeNode node = null;
+            Host.WaitFor(() => (node = Host.Node(1, cmd)) != null && Application.OpenForms.OfType<CatLogItemDlg>().Any());
+            Assert.Null(Host.Node(0, cmd));
+            Assert.Equal(2, node.ImageIndex);
+            Assert.Equal(cmd.Summary.Trim(), Host.LastTrace().Trim());
+        }
+
+        [Fact]
         public void QueuedCommandRunsOnTheTimerAndLandsInHistoryWithItsOutput()
         {
             Host.Profile("ACT_V6R2014");
@@ -72,6 +88,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
             Stopwatch watch = Stopwatch.StartNew();
             Assert.NotEqual(3, Finished(running).ImageIndex);
             Assert.True(watch.Elapsed.TotalSeconds < 15);
+            Assert.StartsWith("sleep 30", Host.LastTrace());
             Host.WaitFor(() => Host.Node(0, queued) == null);
 
             CatDosCommand after = Queue("echo after");
