@@ -1579,6 +1579,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 if (treeRoot == null || treeRoot.Nodes.Count < 1) break;
 
                 TreeNode tn = treeRoot.LastNode;
+                while (tn != null && this.CommandBuffer[0].UUId != (String)tn.Tag) tn = tn.PrevNode;
                 if(tn!=null && this.CommandBuffer[0].UUId == (String)tn.Tag) tn.Remove();
                 this.CommandBuffer.RemoveAt(0);
             }
