@@ -1479,6 +1479,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                     Application.DoEvents();
                 }
 
+                // Wait for the end of the redirected output, so that the pane holds all of it
+                if (!CancelList.Contains(cmd.UUId))
+                    process.WaitForExit();
+
                 Application.DoEvents();
 
                 // Cancel read

@@ -57,14 +57,14 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
         public void QueuedCommandRunsOnTheTimerAndLandsInHistoryWithItsOutput()
         {
             Host.Profile("ACT_V6R2014");
-            CatDosCommand cmd = Queue("echo queued line");
+            CatDosCommand cmd = Queue("seq 3 5");
             Assert.NotNull(Host.Node(0, cmd));
 
             TreeNode done = Finished(cmd);
             Assert.Null(Host.Node(0, cmd));
             Assert.EndsWith(" seconds ", done.Text);
             Assert.Equal(3, done.ImageIndex);
-            Assert.Contains("queued line", cmd.Summary);
+            Assert.Contains("3\n4\n5", cmd.Summary.Replace("\r", ""));
 
             var lines = new List<string>();
             var exposed = new CatExposeDosCommand("echo exposed line", Host.NewFolder(), "CAT", "Expose", "Expose a line",
