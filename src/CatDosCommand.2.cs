@@ -142,7 +142,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         /// <summary>
         /// Name of the command. If name is not defined the default will be the Category
         /// </summary>
-		private string Name
+		protected string Name
 		{
 			get { return string.IsNullOrEmpty(_name) ? Category : _name; }
 			set { _name = value; }

@@ -8,11 +8,11 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 		private readonly DataReceivedEventHandler _errorDreh;
 		public CatExposeDosCommand(string command, string workingPath,string category, string name,string description,
 			DataReceivedEventHandler dataDreh, DataReceivedEventHandler errorDreh):
-			base(name,command,description)
+			base(category,command,description)
 		{
 			_dataDreh = dataDreh;
 			_errorDreh = errorDreh;
-			Category = category;
+			Name = name;
 			WorkingPath = workingPath;
 		}
 		public override void Process_ErrorDataReceived(object sendingprocess, DataReceivedEventArgs outline)

@@ -70,7 +70,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
             var exposed = new CatExposeDosCommand("echo exposed line", Host.NewFolder(), "CAT", "Expose", "Expose a line",
                 (s, e) => { lock (lines) if (e.Data != null) lines.Add(e.Data); }, null);
             CatToolServices.Instance.AddInQueueDosCmd(exposed);
-            Finished(exposed);
+            Assert.Contains("( Expose )", Finished(exposed).Text);
             Assert.Contains("exposed line", lines);
         }
 
