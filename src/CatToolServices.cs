@@ -574,7 +574,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         public void AddInQueueDosCmd(CatDosCommand cmd)
         {
           if (CommandBuffer != null)
-            CommandBuffer.Add(cmd);
+            lock (Lock) CommandBuffer.Add(cmd);
           _logMngt.AddNodeInToDoList2(cmd);
         }
 
@@ -1427,8 +1427,9 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 throw new ArgumentNullException("cmd");
 
             // Remove from buffer
-            if (CommandBuffer != null && CommandBuffer.Count > 0)
-                CommandBuffer.Remove(cmd);
+            lock (Lock)
+                if (CommandBuffer != null && CommandBuffer.Count > 0)
+                    CommandBuffer.Remove(cmd);
 
             // First add in to do list
             LogManagement.StartSyncCommand (cmd);
@@ -1573,6 +1574,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
         private void Timer_Elapsed(object sender, ElapsedEventArgs arg)
         {
+            // The timer runs on a pool thread while the user interface queues commands
+            CatDosCommand next = null;
+            lock (Lock)
+            {
             if (this.CommandSemaphore || this.CommandBuffer.Count <= 0) return;
             this.CommandSemaphore = true;
 
@@ -1584,16 +1589,22 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
                 TreeNode tn = treeRoot.LastNode;
                 while (tn != null && this.CommandBuffer[0].UUId != (String)tn.Tag) tn = tn.PrevNode;
-                if(tn!=null && this.CommandBuffer[0].UUId == (String)tn.Tag) tn.Remove();
+                if(tn!=null && this.CommandBuffer[0].UUId == (String)tn.Tag)
+                {
+                    if (QueueTreeView.InvokeRequired) QueueTreeView.BeginInvoke(new MethodInvoker(tn.Remove));
+                    else tn.Remove();
+                }
                 this.CommandBuffer.RemoveAt(0);
             }
 
             // Launch regular one
             if (this.CommandBuffer.Count > 0)
             {
-               ExecuteDosCmdAsync(this.CommandBuffer[0]);
+               next = this.CommandBuffer[0];
             }
             else this.CommandSemaphore = false;
+            }
+            if (next != null) ExecuteDosCmdAsync(next);
         }
 
         #endregion
