@@ -157,6 +157,21 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         }
 
         /// <summary>
+        /// A copy of PsiInit for one process, so that commands run at the same time don't share their arguments and environment
+        /// </summary>
+        private ProcessStartInfo NewStartInfo()
+        {
+            ProcessStartInfo psi = PsiInit;
+            return new ProcessStartInfo(psi.FileName)
+            {
+                CreateNoWindow = psi.CreateNoWindow,
+                RedirectStandardOutput = psi.RedirectStandardOutput,
+                RedirectStandardError = psi.RedirectStandardError,
+                UseShellExecute = psi.UseShellExecute
+            };
+        }
+
+        /// <summary>
         /// Retrieve the queue command dos window
         /// </summary>
         public Window QueueCmdWnd {
@@ -407,7 +422,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
       stopwatch.Start();
 
       // Define command
-      process.StartInfo = PsiInit;
+      process.StartInfo = NewStartInfo();
 
       DefineProcessEnvironment(command, process);
 
@@ -1456,7 +1471,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
             try
             {
-                ProcessStartInfo psi = PsiInit;
+                ProcessStartInfo psi = NewStartInfo();
                 if (psi != null)
                 {
                     psi.WorkingDirectory = cmd.WorkingPath.Length > 0 ? cmd.WorkingPath : CurrentWorkspacePath;
@@ -1499,7 +1514,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                         {
                             process.PriorityBoostEnabled = false;
                             Process kill = new Process();
-                            ProcessStartInfo killInfo = PsiInit;
+                            ProcessStartInfo killInfo = NewStartInfo();
                             killInfo.Arguments = "taskkill /t /pid " + process.Id + " /f >nul 2>&1";
                             kill.StartInfo = killInfo; 
                             kill.Start();
