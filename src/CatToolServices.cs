@@ -299,6 +299,9 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         public void CleanEnv()
         {
             if (File.Exists(GenericFilePath)) File.Delete(GenericFilePath);
+            // The next command gets a new batch file, unless the host gave its own interpreter
+            if (_PsiInit != null && _PsiInit.FileName == _GenericFilePath) _PsiInit = null;
+            _GenericFilePath = String.Empty;
             afterProfileDictionary.Clear();
             afterChangeDictionary.Clear();
             runtimeDictionary.Clear();
