@@ -515,6 +515,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
     {
       command.Errtrace += ex.Message;
     }
+    process.Dispose();
 
     Cursor.Current = Cursors.Default;
 
@@ -1522,6 +1523,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                             kill.StartInfo = killInfo; 
                             kill.Start();
                             kill.WaitForExit(2000);
+                            kill.Dispose();
                             CancelList.Remove(cmd.UUId);
                         }
                         Application.DoEvents();
@@ -1588,6 +1590,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
             //Transfer cmd to history list
             _logMngt.TransferToHistoryList2(cmd); 
+            process.Dispose();
         }
 
         private void Timer_Elapsed(object sender, ElapsedEventArgs arg)
