@@ -21,10 +21,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             {
                 if (s.StartsWith("##")) continue;
                 if (s.StartsWith("#") && s.Contains("opulat")) continue;
-                st.Append(s);
+                st.Append(s).Append('\n');
             }
 
-            Errtrace = st.ToString();
+            Errtrace = st.ToString().TrimEnd('\n');
 
             // check ADL error
             foreach (var s in Trace.ToString().Split('\n'))
