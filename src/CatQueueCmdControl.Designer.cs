@@ -46,11 +46,11 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             treeNode1.ImageIndex = 0;
             treeNode1.Name = "Node0";
             treeNode1.SelectedImageIndex = 0;
-            treeNode1.Text = "To do tasks";
+            treeNode1.Text = CATSCMBase_nls.ToDoTasks;
             treeNode2.ImageIndex = 4;
             treeNode2.Name = "Node0";
             treeNode2.SelectedImageIndex = 4;
-            treeNode2.Text = "History";
+            treeNode2.Text = CATSCMBase_nls.History;
             this.treeView1.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
             treeNode1,
             treeNode2});

@@ -32,7 +32,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
 
             Assert.Equal("DS Tasks list", Host.VisualStudio.Pane.Caption);
             Assert.Equal("DS Tasks list", CatToolServices.Instance.QueueCmdWnd.Caption);
-            Assert.Equal(new[] { "To do tasks", "History" }, control.treeView1.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "To do task.", "History" }, control.treeView1.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(5, control.treeView1.ImageList.Images.Count);
             Assert.True(Host.VisualStudio.ToolWindowForm.Visible);
         }
