@@ -164,12 +164,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         /// </summary>
         public void Write()
         {
-            // The folder is created when missing, and the old file is deleted before the new one
-            // is built; any exception while building or saving is swallowed.
+            // The folder is created when missing, and the old file is replaced only once the new
+            // one is saved; any exception while building or saving is swallowed.
             if (!Directory.Exists(DirectoryPath))
                 Directory.CreateDirectory(DirectoryPath);
-            if (File.Exists(FilePath))
-                File.Delete(FilePath);
             try
             {
                 // START CREATE XML FILE
@@ -203,7 +201,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 rootNode.AppendChild(spaceServerNode);
 
                 // Save XML document
-                xmlDoc.Save(FilePath);
+                xmlDoc.Save(FilePath + ".new");
+                if (File.Exists(FilePath))
+                    File.Delete(FilePath);
+                File.Move(FilePath + ".new", FilePath);
             }
             catch (Exception)
             {

@@ -167,12 +167,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         /// </summary>
         public void Write()
         {
-            // The folder is created when missing, and any old file is removed so Save writes a
-            // fresh one.
+            // The folder is created when missing; the old file is replaced only once the new one
+            // is saved.
             if(!Directory.Exists(DirectoryPath))
                 Directory.CreateDirectory(DirectoryPath);
-            if (File.Exists(FilePath))
-                File.Delete(FilePath);
             // Any exception while building or saving is swallowed.
             try
             {
@@ -219,7 +217,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 rootNode.AppendChild(extieraOptionServerNode);
 
                 // Save XML document
-                xmlDoc.Save(FilePath);
+                xmlDoc.Save(FilePath + ".new");
+                if (File.Exists(FilePath))
+                    File.Delete(FilePath);
+                File.Move(FilePath + ".new", FilePath);
             }
             catch (Exception)
             {
