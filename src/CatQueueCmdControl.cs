@@ -73,6 +73,8 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 					}
 				}
 			}
+			// The node's previous menu is freed, unless it is the one being shown
+			if (_selectedTreeNode.ContextMenuStrip != null && !_selectedTreeNode.ContextMenuStrip.Visible) _selectedTreeNode.ContextMenuStrip.Dispose();
 			_selectedTreeNode.ContextMenuStrip = contextMenu;
 		}
 		// callback appelée depuis le menu contextuel du noeud Historique > Clear History
