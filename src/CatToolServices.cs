@@ -645,7 +645,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
                 break;
             }
-            return toolpath.Replace("/", @"\") + ((toolpath.Contains(".")) ? "" : ".bat");
+            return toolpath.Replace("/", @"\") + ((toolpath.Length == 0 || toolpath.Contains(".")) ? "" : ".bat");
         }
 
         /// <summary>
