@@ -866,9 +866,9 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         private static string Get(string url)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            StreamReader sr = new StreamReader(response.GetResponseStream());
-            return sr.ReadToEnd();
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (StreamReader sr = new StreamReader(response.GetResponseStream()))
+                return sr.ReadToEnd();
         }
 
         private static String GetEnvFilePath()
