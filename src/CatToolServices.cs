@@ -298,7 +298,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         /// </summary>
         public void CleanEnv()
         {
-            if (File.Exists(GenericFilePath)) File.Delete(GenericFilePath);
+            if (File.Exists(_GenericFilePath)) File.Delete(_GenericFilePath);
             // The next command gets a new batch file, unless the host gave its own interpreter
             if (_PsiInit != null && _PsiInit.FileName == _GenericFilePath) _PsiInit = null;
             _GenericFilePath = String.Empty;
