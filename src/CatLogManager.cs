@@ -28,7 +28,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
         private delegate void RemoveToDoNode(System.Windows.Forms.TreeNode treeNode);
 
-        private delegate void RemoveToDoNode2(string nodeTag);
+        private delegate void RemoveToDoNodeByTag(string nodeTag);
 
         private EnvDTE.Window _queueCmdWnd;
 
@@ -44,7 +44,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
         private RemoveToDoNode _delegateRemoveToDoNode;
 
-        private RemoveToDoNode2 _delegateRemoveToDoNode2;
+        private RemoveToDoNodeByTag _delegateRemoveToDoNodeByTag;
 
         /// <summary>
         /// Enable log display
@@ -182,7 +182,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         /// <summary>
         /// Create a PC command
         /// </summary>
-        private static System.Windows.Forms.TreeNode CreateHistoryNode2(IDosCommand c)
+        private static System.Windows.Forms.TreeNode CreateHistoryNode(IDosCommand c)
         {
             if (c == null)
                 throw new ArgumentNullException("c");
@@ -231,7 +231,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 tn.Remove();
         }
 
-        private static void RemoveToDoNodeUi2(string nodeTag)
+        private static void RemoveToDoNodeByTagUi(string nodeTag)
         {
             if (string.IsNullOrEmpty(nodeTag))
                 return;
@@ -271,7 +271,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                     if (!QueueTreeView.InvokeRequired)
                         RemoveToDoNodeUi(tn);
                     else
-                        QueueTreeView.BeginInvoke(_delegateRemoveToDoNode2, c.UUId);
+                        QueueTreeView.BeginInvoke(_delegateRemoveToDoNodeByTag, c.UUId);
                 }
             }
 
@@ -298,7 +298,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             if (c.SilentError)
                 displayErr = false;
 
-            var tn2 = CreateHistoryNode2(c);
+            var tn2 = CreateHistoryNode(c);
 
             if (!QueueTreeView.InvokeRequired)
                 AddNodeInHistoryListUi(tn2, displayErr);
@@ -335,7 +335,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             _delegateAddHistoryNode = AddNodeInHistoryListUi;
             _delegateAddHNode = _AddHNodeUI;
             _delegateRemoveToDoNode = RemoveToDoNodeUi;
-            _delegateRemoveToDoNode2 = RemoveToDoNodeUi2;
+            _delegateRemoveToDoNodeByTag = RemoveToDoNodeByTagUi;
         }
 
         private static readonly List<string> StackList = new List<string>();

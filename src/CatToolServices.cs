@@ -507,7 +507,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
       // Transfer Available Data from To Do List to History List
       if (command.RegisterTrace || command.ExitCode != 0)
       {
-         AddInLog2(process, command);
+         AddInLog(process, command);
          _logMngt.TransferToHistoryList2(command);
       }
     }
@@ -1397,7 +1397,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 CommandList.RemoveAt(40);
         }
 
-        private void AddInLog2(Process process,IDosCommand cmd)
+        private void AddInLog(Process process,IDosCommand cmd)
         {
             if (cmd == null) throw new ArgumentNullException("cmd");
             if (process == null) throw new ArgumentNullException("process");
@@ -1586,7 +1586,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             CommandSemaphore = false;
 
             // Add command in log
-            if ( !IsError ) AddInLog2(process, cmd);
+            if ( !IsError ) AddInLog(process, cmd);
 
             //Transfer cmd to history list
             _logMngt.TransferToHistoryList2(cmd); 
