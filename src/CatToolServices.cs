@@ -1401,40 +1401,36 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         {
             if (cmd == null) throw new ArgumentNullException("cmd");
             if (process == null) throw new ArgumentNullException("process");
-            IDosCommand cmdInLog = cmd;
 
             StringBuilder sr = new StringBuilder();
             String command = cmd.Command;
 
             if (command.StartsWith("mkGetPreq -p") && cmd.Output.Contains("# mkmk-WARNING"))
             {
-                cmdInLog.ExitCode = -1;
+                cmd.ExitCode = -1;
             }
 
             sr.AppendLine(command);
             sr.AppendLine();
             sr.AppendLine("Path:"+cmd.WorkingPath);
 
-            Int32 pid = cmdInLog.ExitCode;
-            sr.AppendLine(String.Format(CATSCMBase_nls.ExitCode, pid));
+            sr.AppendLine(String.Format(CATSCMBase_nls.ExitCode, cmd.ExitCode));
 
-            if (cmd == null) throw new ArgumentNullException("cmd");
-            
             sr.AppendLine();
             sr.AppendLine("========================================================");
 
-            if (cmdInLog.ErrorOutput.Length > 0)
+            if (cmd.ErrorOutput.Length > 0)
             {
                 sr.AppendLine("Error output:");
                 sr.AppendLine("{");
-                sr.AppendLine(cmdInLog.ErrorOutput);
+                sr.AppendLine(cmd.ErrorOutput);
                 sr.AppendLine("}\n- - - - - - - - - - - - - - - - - - - - - - - - - - - -");
             }
-            if (cmdInLog.Output.Length > 0)
+            if (cmd.Output.Length > 0)
             {
                 sr.AppendLine("Standard output:");
                 sr.AppendLine("{");
-                sr.AppendLine(cmdInLog.Output);
+                sr.AppendLine(cmd.Output);
                 sr.AppendLine("}");
             }
             cmd.Summary = sr.ToString();
