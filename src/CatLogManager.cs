@@ -362,7 +362,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             if (StackList.Contains(exceptStackTrace))
                 return;
             StackList.Add(exceptStackTrace);
-            var toolAssembly = @Assembly.GetExecutingAssembly();
+            var toolAssembly = Assembly.GetExecutingAssembly();
             var version = toolAssembly.GetName().Version;
 
             var v1 = version.Major * 100 + version.Minor;

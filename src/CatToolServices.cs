@@ -375,7 +375,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 String sKey = sLine.Substring(0, index);
                 String sKeyLower = sKey.ToLower();
 
-                String sValue = (String)sLine.Substring(index + 1);
+                String sValue = sLine.Substring(index + 1);
 
                 if (processVariablesLowercase.ContainsKey(sKeyLower) &&
                     sKey != processVariablesLowercase[sKeyLower])
@@ -636,10 +636,10 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             string toolpath="";
             foreach (XmlNode node in nodeList)
             {
-                XmlElement par = (XmlElement)node["Par"];
+                XmlElement par = node["Par"];
                 if (par == null || !"tcktools".Equals(par.InnerText)) continue;
 
-                XmlElement val = (XmlElement)node["Val"];
+                XmlElement val = node["Val"];
                 // Take the value of the Val node
                 if (val != null)  toolpath = val.InnerText;
 
@@ -982,7 +982,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         public void ShowHelpFromF1KeyWork(String indexName)
         {
             // Retrieve the Visual version on target machine
-            string version = GetVisualVersion();
+            GetVisualVersion();
 
             Help2 help = (Help2)ServiceProvider.GetService( typeof(Help1) );
             help.DisplayTopicFromF1Keyword( indexName ); 

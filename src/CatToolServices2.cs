@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EnvDTE80;
@@ -49,7 +48,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 if (processes.Length > 0)
                 {
                     attached = true;
-                    procId = processes.ToList()[0].Id;
+                    procId = processes[0].Id;
                     AttachToProcess(procId);
                 }
 
@@ -74,8 +73,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             if (dbg == null) return false;
 
             // Attach to process Id given.
-            EnvDTE80.DTE2 dte = (EnvDTE80.DTE2)objDTE;
-            foreach (EnvDTE.Process proc in dte.Debugger.LocalProcesses)
+            foreach (EnvDTE.Process proc in dbg.LocalProcesses)
             {
                 if (proc.ProcessID == procId)
                 {
