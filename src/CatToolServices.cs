@@ -691,8 +691,8 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                     do
                     {
                         string sLine = reader.ReadLine();
-                        if (sLine != null && sLine.StartsWith(TCK_INIT) && sLine.Length > 13)
-                            toolPath = sLine.Substring(14);
+                        if (sLine != null && sLine.StartsWith(TCK_INIT) && sLine.Length > TCK_INIT.Length)
+                            toolPath = sLine.Substring(TCK_INIT.Length + 1);
                     }
                     while (!reader.EndOfStream);
                 }
@@ -721,8 +721,8 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                     do
                     {
                         string sLine = reader.ReadLine();
-                        if (sLine != null && sLine.StartsWith(TCK_TS) && sLine.Length > 11)
-                            prevUtcTime = sLine.Substring(12);
+                        if (sLine != null && sLine.StartsWith(TCK_TS) && sLine.Length > TCK_TS.Length)
+                            prevUtcTime = sLine.Substring(TCK_TS.Length + 1);
                     }
                     while (!reader.EndOfStream);
                     String utcTime = File.GetLastWriteTimeUtc(S2EnvPath).ToString(
@@ -766,12 +766,12 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                         {
                             if (s.StartsWith(TCK_INIT))
                             {
-                                if (!tckInitAdded) writer.WriteLine("TCK.INIT.2012=" + newTckInitPath);
+                                if (!tckInitAdded) writer.WriteLine(TCK_INIT + "=" + newTckInitPath);
                                 tckInitAdded = true;
                             }
                             else if (s.StartsWith(TCK_TS) && utcTime.Length > 2)
                             {
-                                if (!tckTimeStampAdded) writer.WriteLine("TCK.TS.2012=" + utcTime);
+                                if (!tckTimeStampAdded) writer.WriteLine(TCK_TS + "=" + utcTime);
                                 tckTimeStampAdded = true;
                             }
                             else writer.WriteLine(s);
@@ -780,8 +780,8 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                         File.Delete(tckEnvLocalFile);
                     }
 
-                    if (!tckInitAdded) writer.WriteLine("TCK.INIT.2012=" + newTckInitPath);
-                    if (!tckTimeStampAdded) writer.WriteLine("TCK.TS.2012=" + utcTime);
+                    if (!tckInitAdded) writer.WriteLine(TCK_INIT + "=" + newTckInitPath);
+                    if (!tckTimeStampAdded) writer.WriteLine(TCK_TS + "=" + utcTime);
                     writer.Close();
                 }
                 File.Move(tempFile, tckEnvLocalFile);
