@@ -10,7 +10,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 
     public class CatInfoDlgManager
     {
-        private static readonly CatInfoDlgManager ScmEngine = new CatInfoDlgManager();
+        private static readonly CatInfoDlgManager InfoDlgManager = new CatInfoDlgManager();
 
         /// <summary>
         /// la référence à la barre de status de VS
@@ -62,7 +62,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
         [System.Diagnostics.DebuggerStepThrough]
         public static CatInfoDlgManager Instance()
         {
-            return ScmEngine;
+            return InfoDlgManager;
         }
 
         #endregion

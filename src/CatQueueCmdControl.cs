@@ -19,7 +19,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
 			CatToolServices.Instance.QueueTreeView = treeView1;
 		}
 
-		private void treeView1_NodeMouse2Click(object sender, TreeNodeMouseClickEventArgs e)
+		private void treeView1_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
 		{
 			_selectedTreeNode=e.Node;
 			if (_selectedTreeNode.Level==0) return;

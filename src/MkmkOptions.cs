@@ -212,9 +212,9 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                 rootNode.AppendChild(forceServerNode);
 
                 // Written with the lower-case name that Get matches.
-                XmlElement extieraOptionServerNode = xmlDoc.CreateElement("extraOption");
-                extieraOptionServerNode.AppendChild(xmlDoc.CreateTextNode(ExtraOption));
-                rootNode.AppendChild(extieraOptionServerNode);
+                XmlElement extraOptionServerNode = xmlDoc.CreateElement("extraOption");
+                extraOptionServerNode.AppendChild(xmlDoc.CreateTextNode(ExtraOption));
+                rootNode.AppendChild(extraOptionServerNode);
 
                 // Save XML document
                 xmlDoc.Save(FilePath + ".new");

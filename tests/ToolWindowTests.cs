@@ -106,7 +106,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase.Tests
 
             Host.Menu(node, "Display trace");
             Assert.Equal(cmd.Summary.Trim(), Host.LastTrace().Trim());
-            Host.Mouse("treeView1_NodeMouse2Click", node);
+            Host.Mouse("treeView1_NodeMouseDoubleClick", node);
             Assert.Contains("first run", Host.LastTrace());
 
             Host.Menu(node, "Restart");
