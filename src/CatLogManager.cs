@@ -187,7 +187,7 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             if (c == null)
                 throw new ArgumentNullException("c");
 
-            /// Initialization
+            // Initialization
 
             var se = c.SpentElapseTime; // le temps effectif
             var sbElpTim = new StringBuilder();
@@ -315,20 +315,20 @@ namespace QuavaNex.VisualStudio.CATSCMBase
             if (sp == null)
                 return;
 
-            var _applicationObject = (DTE2)sp.GetService(typeof(DTE));
-            if (_applicationObject == null)
+            var applicationObject = (DTE2)sp.GetService(typeof(DTE));
+            if (applicationObject == null)
                 return;
 
-            /// Check if the tool window is already created
+            // Check if the tool window is already created
             var uiShell = (IVsUIShell)sp.GetService(typeof(IVsUIShell));
 
             IVsWindowFrame pWindowFrame;
             var toolGuid = new Guid("E219041A-042E-4ca8-B8BB-9DACC420D992");
             var hr = uiShell.FindToolWindow((uint)__VSFINDTOOLWIN.FTW_fForceCreate,
                                             ref toolGuid, out pWindowFrame);
-            if (hr != VSConstants.S_OK || _applicationObject.Windows == null)
+            if (hr != VSConstants.S_OK || applicationObject.Windows == null)
                 return;
-            _queueCmdWnd = _applicationObject.Windows.Item("{E219041A-042E-4ca8-B8BB-9DACC420D992}");
+            _queueCmdWnd = applicationObject.Windows.Item("{E219041A-042E-4ca8-B8BB-9DACC420D992}");
 
             _delegateAddInTodo = _AddNodeInTODOListUI;
             _delegateMoveToRun = MoveToRunInUI;
