@@ -1337,8 +1337,8 @@ namespace QuavaNex.VisualStudio.CATSCMBase
                   String S2Path = reader.ReadLine();
                   if (S2Path != null)
                   {
-                    String[] rx = S2Path.Split(';');
-                    paths.AddRange(rx);
+                    String[] prereqPaths = S2Path.Split(';');
+                    paths.AddRange(prereqPaths);
                   }
                 }
               }
